@@ -76,6 +76,14 @@ namespace Tiny
 			}//for i
 		}//RemoveSourceComments()
 
+		void FormatSourceWhiteSpace()
+		{
+			for ( int i = 0; i < m_Source.Length; i++ )
+			{
+				m_Source[i] = FormatSourceWhiteSpaceForLine( m_Source[i] );
+			}//for i
+		}//FormatSourceWhiteSpace()
+
 		/// <summary>
 		/// removes the comment from a line of source and returns
 		/// the remaining line.
@@ -344,7 +352,7 @@ namespace Tiny
 			{
 				// These rewrites fold each escaped or doubled quote to one character, so the
 				// length matches what LineWithoutTicDelimiters later emits.
-				Command = Command.Replace( "\\'", "'" );	//replaces escaped tics
+				Command = Command.Replace( "\\'", "''" );	//replaces escaped tics
 				Command = Command.Replace( "\\\"", "\"\"" );	//replaces escaped quotes
 				Command = Command.Replace( "''", "'" );		//replaces duplicate tics inside strings
 				Command = Command.Replace( "\"\"", "\"" );  //replaces duplicate quotes inside strings

@@ -1040,9 +1040,9 @@ namespace Tiny
         rslt = MessageBox.Show(this, "Source has been modified but not saved.  Do you want to save before opening another file?", "SaveSource?", MessageBoxButtons.YesNoCancel);
         if(rslt == DialogResult.Yes)
         {
-          // rslt stays Yes here, so the open dialog still follows if Save As is cancelled.
-          // CreateNewSourceFile assigns the save result, so there Cancel stops the new file.
-          SaveSource();
+          // If SaveSource returns Cancel because Save As was dismissed, the current source is
+          // kept.
+          rslt = SaveSource();
         }
       }
 
@@ -1218,7 +1218,7 @@ namespace Tiny
       {
         CError err = (CError) m_Assembler.Errors[lstAssemblyErrors.SelectedIndex];
         txtCode.SelectLine(err.SourceLineNumber);
-        txtAssembly.SelectLineStartingWith(err.Address.ToString());
+        txtAssembly.SelectLineStartingWith(err.Address.ToString().PadLeft(3, '0'));
       }
     }
 
@@ -1409,9 +1409,9 @@ namespace Tiny
             {
               rtmIO.Memory[Address] = editMemory.NewInteger;
               lstMemory.Items[Address] = FormattedMemoryContents(Address, editMemory.NewInteger);
-              // When the address reaches MEMORY_SIZE it wraps to 0, so consecutive entries keep
-              // filling memory in order.
-              if(Address < CConstants.MEMORY_SIZE)
+              // After MAX_ADDRESS the address wraps to 0, so consecutive entries keep filling
+              // memory in order.
+              if(Address < CConstants.MAX_ADDRESS)
               {
                 Address ++;
               }
@@ -1434,7 +1434,7 @@ namespace Tiny
                 newValue = newChar;
                 rtmIO.Memory[Address] = newValue;
                 lstMemory.Items[Address] = FormattedMemoryContents(Address, newValue);
-                if(Address < CConstants.MEMORY_SIZE)
+                if(Address < CConstants.MAX_ADDRESS)
                 {
                   Address ++;
                 }
@@ -1513,7 +1513,7 @@ namespace Tiny
       int sourceLine = 0;
       assemblyLine = txtAssembly.LineNumberStartingWith(NewInstructionCounter.ToString().PadLeft(3, '0'));
 
-      bool atBreakpoint = rtmIO.BreakPoints.Contains(assemblyLine + 1);
+      bool atBreakpoint = rtmIO.BreakPoints.Contains(NewInstructionCounter);
         
       txtAssembly.Step(assemblyLine, atBreakpoint);
       sourceLine = m_Assembler.MachineInstructions.SourceLineNumber(NewInstructionCounter);
@@ -1553,7 +1553,7 @@ namespace Tiny
         rslt = MessageBox.Show(this, "Source has been modified but not saved.  Do you want to save before exiting?", "Save?", MessageBoxButtons.YesNoCancel);
         if(rslt == DialogResult.Yes)
         {
-          SaveSource();
+          rslt = SaveSource();
         }
       }
       // Cancel keeps the form open and skips writing the recent list; Yes and No both let it
