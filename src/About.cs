@@ -1,8 +1,5 @@
 namespace Tiny
 {
-	using System;
-	using System.Drawing;
-	using System.ComponentModel;
 	using System.Windows.Forms;
 
     /// <summary>
@@ -13,7 +10,6 @@ namespace Tiny
 		private System.Windows.Forms.Button btnOK;
 		private System.Windows.Forms.Label lblName;
 		private System.Windows.Forms.Label lblVersion;
-		private System.ComponentModel.Container components = null;
 
 		public About()
 		{
@@ -23,22 +19,6 @@ namespace Tiny
 			lblName.Text = CConstants.APP_NAME;
 			lblVersion.Text = "Version " + CConstants.VERSION;
 		}
-
-		/// <summary>
-		/// Clean up any resources being used.
-		/// </summary>
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if (components != null) 
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
-		}
-
 
         /// <summary>
         /// Required method for Designer support - do not modify
