@@ -107,6 +107,7 @@ namespace Tiny
 				e.Handled = true;
 				m_Text = txtInput.Text;
 				// Hide rather than close, so the caller can still read InputText afterwards.
+				DialogResult = DialogResult.OK;
 				Hide();
 				return;
 			}//if
@@ -114,6 +115,7 @@ namespace Tiny
 			if ( m_AcceptOneChar )
 			{
 				m_Text = e.KeyChar.ToString();
+				DialogResult = DialogResult.OK;
 				Hide();
 				return;
 			}//if

@@ -153,6 +153,7 @@ namespace Tiny.Tests
       using (Dialogs d = new Dialogs(H.Type("41"), H.Type("x")))
         H.Menu(f, "mnuDebugStartWithoutDegugging_Click");
       Assert.Equal("41\n42x", H.Output(f));
+      Assert.True(f.Enabled);
     }
 
     [Fact]
