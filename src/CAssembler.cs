@@ -103,9 +103,12 @@ namespace Tiny
 						continue;
 					}//if
 				// An escaped quote is stepped over so that it cannot close the constant.
-				if ( StringConstant && Line[i] == CConstants.ESCAPE_CHAR )
+				if ( StringConstant && Line[i] == CConstants.ESCAPE_CHAR && i + 1 < LineLength )
 					if ( Line[i+1] == CConstants.SINGLEQUOTE || Line[i+1] == CConstants.DOUBLEQUOTE )
-						i+=2;
+					{
+						i++;
+						continue;
+					}//if
 				if ( StringConstant && Line[i] == StringConstantDelimiter ) StringConstant = false;
 				if ( !StringConstant && Line[i] == CConstants.COMMENTMARK )
 				{
@@ -350,14 +353,9 @@ namespace Tiny
 			else
 			if ( CExpression.DefineString.Match( Command ).Success )
 			{
-				// These rewrites fold each escaped or doubled quote to one character, so the
-				// length matches what LineWithoutTicDelimiters later emits.
-				Command = Command.Replace( "\\'", "''" );	//replaces escaped tics
-				Command = Command.Replace( "\\\"", "\"\"" );	//replaces escaped quotes
-				Command = Command.Replace( "''", "'" );		//replaces duplicate tics inside strings
-				Command = Command.Replace( "\"\"", "\"" );  //replaces duplicate quotes inside strings
-				// For example, DC 'AB' is 7 characters, and 7 - 5 = 2 words.
-				nBytes = Command.Length - 5; //trim out the define, the leading tic, and the trailing tic
+				// Counts what pass two emits, from the same original line, so spaces, tabs and
+				// escapes inside the quotes take their words here too. For example, DC 'AB' gives 2.
+				nBytes = LineWithoutTicDelimiters( LineWithoutComment( m_OrigionalSource[m_SourceLineNumber - 1] ).Trim() ).Length;
 				if ( nBytes <= 0 ) m_Errors.Add( new CError( m_SourceLineNumber, "Invalid storage request", m_Address ) );
 			}
 			else

@@ -66,6 +66,8 @@ namespace Tiny
 				if (BreakPoint.SourceLineNumber == SourceLineNumber)
 				{
 					List.RemoveAt(i); 
+					// The next entry has moved down into this index.
+					i--;
 				}
 			}
 		}

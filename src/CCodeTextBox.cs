@@ -27,6 +27,8 @@ namespace Tiny
         private int m_NextLine;
         private bool m_AtBreakPoint;
         private bool m_MovingToBreakPoint;
+        // One bold font marks the current line at every step.
+        private Font m_BoldFont = new Font(FontFamily.GenericMonospace, 12, FontStyle.Bold);
 
         /// <summary> 
         /// Required designer variable.
@@ -236,15 +238,17 @@ namespace Tiny
             int MemoryMapStart = txtBox.Text.IndexOf(CConstants.SYMBOL_TABLE_MARKER);
 
             // A match after the symbol table marker lies in the memory map, not in the program, so
-            // only the first line is then tried; if the marker is absent, IndexOf gives -1 and
-            // every later match counts as past it.
+            // only the first line is then tried; without the marker every match is in the program.
             if (StatementStart == CConstants.NOT_FOUND ||
-                StatementStart > MemoryMapStart)
+                (MemoryMapStart != CConstants.NOT_FOUND && StatementStart > MemoryMapStart))
             {
-                // Substring throws when the text is shorter than the search string.
-                if (txtBox.Text.Substring(0, text.Length) == text)
+                if (txtBox.Text.StartsWith(text, StringComparison.Ordinal))
                 {
                     StatementStart = 0; // special case for first line of code
+                }
+                else
+                {
+                    StatementStart = CConstants.NOT_FOUND;
                 }
             }
             else
@@ -279,9 +283,6 @@ namespace Tiny
 
         public void Step(int ToLineNumber, bool MovingToBreakPoint)
         {
-            // A new Font is created on every step.
-            Font BoldFont = new Font(FontFamily.GenericMonospace, 12, FontStyle.Bold);
-
             if(txtBox.Visible)
             {
                 // Remove the current line indicator and breakpoint indicator
@@ -304,7 +305,7 @@ namespace Tiny
                 {
                     // Add the current line indicator
                     SelectLine(ToLineNumber);
-                    txtBox.SelectionFont = BoldFont;
+                    txtBox.SelectionFont = m_BoldFont;
                     txtBox.SelectionColor = Color.Blue;
                     txtBox.SelectionLength = 0;
                     m_CurrentLine = ToLineNumber;
@@ -313,6 +314,8 @@ namespace Tiny
                 // Remembers whether the newly marked line carries a breakpoint, so the next step
                 // can put its red back.
                 m_AtBreakPoint = MovingToBreakPoint;
+                // Nothing is left to replay when the box is next shown.
+                m_NextLine = m_CurrentLine;
             }
             else
             {
@@ -436,8 +439,10 @@ namespace Tiny
 
         private void txtBox_TextChanged(object sender, System.EventArgs e)
         {
-            // Throws if no handler is attached to SourceChanged.
-            SourceChanged();
+            if (SourceChanged != null)
+            {
+                SourceChanged();
+            }
         }
 
         private void txtBox_VisibleChanged(object sender, System.EventArgs e)

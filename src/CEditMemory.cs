@@ -145,10 +145,8 @@ namespace Tiny
 
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
-			// OK is set before validation. When input is rejected the dialog stays open, and
-			// because the form is only hidden, the caller sees OK once the user finally accepts.
-			this.DialogResult = DialogResult.OK;
-
+			// OK is set only with an accepted value, since setting it ends the modal dialog. When
+			// input is rejected the dialog stays open.
 			//
 			// Determine if the user who selected the radio button for String or Integer
 			//
@@ -157,6 +155,7 @@ namespace Tiny
 				// Text is taken as typed, with no length limit, and may be empty.
 				m_NewString = txtNewValue.Text;
 				m_IsNumeric = false;
+				this.DialogResult = DialogResult.OK;
 				this.Hide();
 			}
 			else
@@ -180,6 +179,7 @@ namespace Tiny
 					}
 					else
 					{
+						this.DialogResult = DialogResult.OK;
 						this.Hide();
 					}
 				}

@@ -18,6 +18,8 @@ namespace Tiny
 		{
 			InitializeComponent();
 			m_AcceptOneChar = AcceptOneChar;		
+			// Closing the window without a key press leaves the input empty.
+			m_Text = "";
 		}//constructor
 		
 		public string InputText

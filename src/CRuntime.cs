@@ -284,8 +284,14 @@ namespace Tiny
 			{
 				Fetch();
 			}
+			else
+			{
+				// A file that failed to load is fatal, so no step runs what memory held before.
+				m_FatalError = true;
+				PrintFatalError();
+			}
 			// This is raised even when loading failed, so the debugger view opens with the error
-			// state already set by ReadFile.
+			// already printed.
 			ExecutionStarted();
 		}
     
@@ -847,6 +853,7 @@ namespace Tiny
 			InputDlg.Width = txtInput.Width;
 			InputDlg.Height = txtInput.Height;
 			InputDlg.ShowDialog();
+			InputDlg.Dispose();
 			if (!AcceptOneChar)
 				PrintLine(InputDlg.InputText);
 

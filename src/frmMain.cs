@@ -1119,19 +1119,19 @@ namespace Tiny
     private DialogResult SaveSourceAs()
     {
       DialogResult rslt = DialogResult.Cancel;
-      // The dialog repeats until the user cancels or picks a name whose lowercased text contains
-      // the source extension anywhere.
+      // The dialog repeats until the user cancels or picks a name whose lowercased text ends with
+      // the source extension, as ReadSourceFile requires.
       do
       {
         rslt = dlgSaveFile.ShowDialog(this);
         if(rslt == DialogResult.OK)
         {
-          if(dlgSaveFile.FileName.ToLower().IndexOf(CConstants.SOURCE_FILE_EXTENTION) == -1)
+          if(!dlgSaveFile.FileName.ToLower().EndsWith(CConstants.SOURCE_FILE_EXTENTION))
           {
             MessageBox.Show(this, CError.BAD_FILE_NAME, "Bad file extention.");
           }
         }
-      }while(rslt == DialogResult.OK && dlgSaveFile.FileName.ToLower().IndexOf(CConstants.SOURCE_FILE_EXTENTION) == -1);
+      }while(rslt == DialogResult.OK && !dlgSaveFile.FileName.ToLower().EndsWith(CConstants.SOURCE_FILE_EXTENTION));
 
       if(rslt == DialogResult.OK)
       {
@@ -1228,7 +1228,8 @@ namespace Tiny
       {
         Assemble();
       }
-      if(m_Assembler.Errors.Count == 0)
+      // As in StartDebugging, the flag stays true when Assemble did not run or failed.
+      if(!m_AssemblyNeeded && m_Assembler.Errors.Count == 0)
       {
         this.tabBottom.SelectedIndex = (int) eBottomTabs.Runtime;
         // Memory is not listed for a run without debugging, and the guard in rtmIO_MemoryChanged
@@ -1662,10 +1663,23 @@ namespace Tiny
       try
       {
         MenuItem mnu = (MenuItem) sender;
+        // As in OpenSourceFile, a modified source is offered for saving first, and Cancel keeps it.
+        DialogResult rslt = DialogResult.Yes;
+        if(!m_CodeSaved)
+        {
+          rslt = MessageBox.Show(this, "Source has been modified but not saved.  Do you want to save before opening another file?", "SaveSource?", MessageBoxButtons.YesNoCancel);
+          if(rslt == DialogResult.Yes)
+          {
+            rslt = SaveSource();
+          }
+        }
         // The entry is removed before reading. On success, UpdateTitle inside ReadSourceFile adds
         // it back. A file that fails to open stays out of the list.
-        m_RecentFiles.Remove(mnu.Text);
-        this.ReadSourceFile(mnu.Text);
+        if(rslt != DialogResult.Cancel)
+        {
+          m_RecentFiles.Remove(mnu.Text);
+          this.ReadSourceFile(mnu.Text);
+        }
       }
       catch
       {

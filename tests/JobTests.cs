@@ -111,6 +111,14 @@ namespace Tiny.Tests
       H.Call(f, "RecentFileClick", items[1], EventArgs.Empty);
       Assert.Equal("TIDE - " + first, f.Text);
       Assert.Equal(first, H.Get<MenuItem>(f, "mnuFileRecentFiles").MenuItems[0].Text);
+
+      H.Code(f).Text = "  edited\n";
+      using (Dialogs d = new Dialogs(H.Press("Cancel")))
+      {
+        H.Call(f, "RecentFileClick", H.Get<MenuItem>(f, "mnuFileRecentFiles").MenuItems[1], EventArgs.Empty);
+        Assert.Equal(new[] { "SaveSource?" }, d.Seen);
+      }
+      Assert.Equal("  edited\n", H.Code(f).Text);
     }
 
     [Fact]
@@ -149,7 +157,14 @@ namespace Tiny.Tests
     [Fact]
     public void StartWithoutDebuggingRunsWithInputAndOutput()
     {
-      frmMain f = Start("run.tny", "  jsb inputn\n  add one\n  jsb printn\n  in\n  out\n  stop\none: dw 1\n");
+      frmMain f = Start("", null);
+      H.Code(f).Text = "  stop\n";
+      using (Dialogs d = new Dialogs(H.Press("Cancel")))
+        H.Menu(f, "mnuDebugStartWithoutDegugging_Click");
+      Assert.Equal("", H.Output(f));
+      f.Dispose();
+
+      f = Start("run.tny", "  jsb inputn\n  add one\n  jsb printn\n  in\n  out\n  stop\none: dw 1\n");
       using (Dialogs d = new Dialogs(H.Type("41"), H.Type("x")))
         H.Menu(f, "mnuDebugStartWithoutDegugging_Click");
       Assert.Equal("41\n42x", H.Output(f));
@@ -170,6 +185,12 @@ namespace Tiny.Tests
       Assert.Equal(" 00010", H.Label(f, "lblAccumulator"));
       Assert.Equal(3, H.Get<int>(H.Code(f), "m_CurrentLine"));
       Assert.Equal(2, H.Get<ListBox>(f, "lstMemory").SelectedIndex);
+
+      TabControl tabs = H.Get<TabControl>(f, "tabControl");
+      tabs.SelectedIndex = 1;
+      tabs.SelectedIndex = 0;
+      H.Code(f).SelectLine(3);
+      Assert.Equal(Color.Blue, H.Box(H.Code(f)).SelectionColor);
     }
 
     [Fact]
@@ -209,10 +230,10 @@ namespace Tiny.Tests
       H.Menu(f, "mnuDebugStart_Click");
       ListBox memory = H.Get<ListBox>(f, "lstMemory");
       memory.SelectedIndex = CConstants.MAX_ADDRESS;
-      using (Dialogs d = new Dialogs(H.Press("OK", "42"), H.Press("Cancel")))
+      using (Dialogs d = new Dialogs(H.Press("OK", "100000"), H.Press("OK"), H.Press("OK", "42"), H.Press("Cancel")))
       {
         H.Menu(f, "lstMemory_DoubleClick");
-        Assert.Equal(new[] { "Edit Memory", "Edit Memory" }, d.Seen);
+        Assert.Equal(new[] { "Edit Memory", "Integer Out Of Range", "Edit Memory", "Edit Memory" }, d.Seen);
       }
       Assert.Equal(42, H.Runtime(f).Memory[899]);
       Assert.Equal("899  00042 *", memory.Items[899]);

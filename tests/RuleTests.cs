@@ -61,6 +61,11 @@ namespace Tiny.Tests
       Assert.Equal(6, a.SymbolTable.Address("SEMI"));
       Assert.Equal(9, a.SymbolTable.Address("END"));
       Assert.Equal(new[] { "0:00065", "1:00039", "2:00073", "3:00084", "4:00039", "5:00083", "6:00081", "7:00059", "8:00034", "9:00007", "10:01009" }, Words(a));
+
+      a = Assemble("wide: dc 'a  b'\nesc: dc 'c\\d'\ntic: dc '\\''\nend: dw 7\n");
+      Assert.Empty(a.Errors);
+      Assert.Equal(new[] { 0, 4, 6, 7 }, new[] { "WIDE", "ESC", "TIC", "END" }.Select(a.SymbolTable.Address));
+      Assert.Equal("7:00007", Words(a).Last());
     }
 
     [Theory]
@@ -135,6 +140,46 @@ namespace Tiny.Tests
         H.Menu(f, "mnuDebugStepInto_Click");
         Assert.EndsWith("\n*** Fatal Error ***  Stack Overflow", H.Output(f));
         Assert.False(H.Runtime(f).Debugging);
+      }
+      finally
+      {
+        f.Dispose();
+      }
+    }
+
+    [Fact]
+    public void ADebugRunOfAMissingFileIsFatal()
+    {
+      frmMain f = H.Start(H.Source("missing.tny", "  ld a\n  stop\na: dw 1\n"));
+      try
+      {
+        H.Menu(f, "mnuBuildAssemble_Click");
+        File.Delete(Path.Combine(H.Folder, "missing.tnc"));
+        H.Menu(f, "mnuDebugStart_Click");
+        H.Menu(f, "mnuDebugStepInto_Click");
+        Assert.EndsWith(" not found.", H.Output(f));
+        Assert.Equal(0, H.Runtime(f).ProgramCounter);
+      }
+      finally
+      {
+        f.Dispose();
+      }
+    }
+
+    [Fact]
+    public void ExecutableLinesAreFoundByAddressBeforeTheSymbolTable()
+    {
+      frmMain f = H.Start(H.Source("find.tny", "  ld a\nbuf: ds 2\na: dw 1\n"));
+      try
+      {
+        H.Menu(f, "mnuBuildAssemble_Click");
+        CCodeTextBox exe = H.Executable(f);
+        Assert.Equal(2, exe.LineNumberStartingWith("003"));
+        Assert.Equal(CConstants.NOT_FOUND, exe.LineNumberStartingWith("001"));
+        exe.Text = "000, 01003\n003, 00001\n";
+        Assert.Equal(2, exe.LineNumberStartingWith("003"));
+        exe.Text = "";
+        Assert.Equal(CConstants.NOT_FOUND, exe.LineNumberStartingWith("003"));
       }
       finally
       {
