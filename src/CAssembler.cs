@@ -175,7 +175,7 @@ namespace Tiny
 		public void InitializeFileNames( string SourceFileName )
 		{
 			m_SourceFileName = SourceFileName.ToLower();
-			m_AssemblyFileName = m_SourceFileName.Replace( CConstants.SOURCE_FILE_EXTENTION, ".tnc" );
+			m_AssemblyFileName = m_SourceFileName.Replace( CConstants.SOURCE_FILE_EXTENTION, CConstants.ASSEMBLY_FILE_EXTENTION );
 			m_ListingFileName = m_SourceFileName.Replace( CConstants.SOURCE_FILE_EXTENTION, ".lis" );
 		}//InitializeFileNames()
 
@@ -435,7 +435,7 @@ namespace Tiny
 			}//foreach
 			
 			//Write the symbol table
-			sw.WriteLine( "*START SYMBOL TABLE*" );
+			sw.WriteLine( CConstants.SYMBOL_TABLE_MARKER );
 			foreach ( CSymbol s in m_SymbolTable )
 			{
 				sw.WriteLine( s.Address.ToString().PadLeft( 3, '0' ) + "," + s.Label );

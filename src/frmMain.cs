@@ -1452,7 +1452,7 @@ namespace Tiny
       // Refresh the Instruction Register
       rtmIO.Fetch();
       // Shown as five zero-padded digits, e.g. 42 becomes "00042".
-      lblInstructionRegister.Text = rtmIO.InstructionRegister.ToString().PadLeft(5, '0');
+      lblInstructionRegister.Text = rtmIO.InstructionRegister.ToString().PadLeft(CConstants.INTEGER_SIZE, '0');
     }
     private void lstMemory_DoubleClick(object sender, System.EventArgs e)
     {
