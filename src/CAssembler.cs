@@ -8,7 +8,7 @@ namespace Tiny
 	/// CAssembler converts Tiny Assembly Lanuage (TAL) into executable
 	/// code.
 	/// </summary>
-	public partial class CAssembler
+	public class CAssembler
 	{
 		StreamWriter m_ListingWriter;	//writes text to the assembly listing file
 	
@@ -189,7 +189,7 @@ namespace Tiny
 			m_Errors.Clear();
 			m_MachineInstructions.Clear();
 			m_SymbolTable.Clear();
-			if ( SourceFileName.ToLower().LastIndexOf( CConstants.SOURCE_FILE_EXTENTION ) > -1 )
+			if ( SourceFileName.LastIndexOf( CConstants.SOURCE_FILE_EXTENTION ) > -1 )
 			{
 				InitializeFileNames( SourceFileName );
 				InitializeSource( Source );
@@ -640,13 +640,13 @@ namespace Tiny
 					Instruction = "";
 					// Bytes come from the original line, so the letters keep their case. Line
 					// numbers are 1-based, hence the -1.
-					string s1 = LineWithoutComment( m_OrigionalSource[m_SourceLineNumber - 1] );
-					s1 = s1.Trim();
-					string s2 = LineWithoutTicDelimiters( s1 );
-					for ( int i = 0; i < s2.Length; i++ )
+					string Line = LineWithoutComment( m_OrigionalSource[m_SourceLineNumber - 1] );
+					Line = Line.Trim();
+					string Characters = LineWithoutTicDelimiters( Line );
+					for ( int i = 0; i < Characters.Length; i++ )
 					{
-						char c = s2[i];
-						string InstructionWithAddress = Utility.PadLeft( (int)c );
+						char c = Characters[i];
+						string InstructionWithAddress = Utility.PadLeft( c );
 						// Data words carry -1 as their source line. Only the first byte lists the
 						// source text.
 						m_MachineInstructions.Add( InstructionWithAddress, -1, m_Address );

@@ -495,8 +495,7 @@ namespace Tiny
 			if (OpCode < CConstants.MIN_OP_CODE || OpCode > CConstants.MAX_OP_CODE)
 			{
 				m_FatalError = true;
-				int ProgCounter = m_ProgramCounter;
-				m_ErrorMessage = "OpCode at address " + (--ProgCounter) + 
+				m_ErrorMessage = "OpCode at address " + (m_ProgramCounter - 1) + 
 					" equals " + OpCode +" - which is not a valid OpCode";
 			} 
 			else

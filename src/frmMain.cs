@@ -876,7 +876,7 @@ namespace Tiny
       // is set before the form exists.
       if(args.Length > 0)
       {
-        m_FirstFile = args[0].ToString();
+        m_FirstFile = args[0];
       }
       else
       {
@@ -1252,7 +1252,7 @@ namespace Tiny
       if(!m_AssemblyNeeded && m_Assembler.Errors.Count == 0)
       {
         this.tabBottom.SelectedIndex = (int) eBottomTabs.Runtime;
-        rtmIO.RunInDebugMode(@m_Assembler.AssemblyFileName);
+        rtmIO.RunInDebugMode(m_Assembler.AssemblyFileName);
         // A program counter past the last machine instruction has no source line to map to.
         if(m_Assembler.MachineInstructions.Count > rtmIO.ProgramCounter)
         {
