@@ -169,12 +169,12 @@ namespace Tiny
 
 		/// <summary>
 		/// Output names come from replacing the source extension, for example "prog" + extension
-		/// gives "prog.tnc" and "prog.lis". The names are lowercased first, which matches how
-		/// Assemble matches the extension.
+		/// gives "prog.tnc" and "prog.lis". The file's name, not its folders', is lowercased
+		/// first, which matches how Assemble matches the extension.
 		/// </summary>
 		public void InitializeFileNames( string SourceFileName )
 		{
-			m_SourceFileName = SourceFileName.ToLower();
+			m_SourceFileName = Path.Combine( Path.GetDirectoryName( SourceFileName ), Path.GetFileName( SourceFileName ).ToLower() );
 			m_AssemblyFileName = m_SourceFileName.Replace( CConstants.SOURCE_FILE_EXTENTION, CConstants.ASSEMBLY_FILE_EXTENTION );
 			m_ListingFileName = m_SourceFileName.Replace( CConstants.SOURCE_FILE_EXTENTION, ".lis" );
 		}//InitializeFileNames()
@@ -185,11 +185,10 @@ namespace Tiny
 		public bool Assemble( string SourceFileName, string Source )
 		{
 			// All results from an earlier call are discarded, so one CAssembler can be reused.
-			SourceFileName = SourceFileName.ToLower();
 			m_Errors.Clear();
 			m_MachineInstructions.Clear();
 			m_SymbolTable.Clear();
-			if ( SourceFileName.LastIndexOf( CConstants.SOURCE_FILE_EXTENTION ) > -1 )
+			if ( SourceFileName.ToLower().LastIndexOf( CConstants.SOURCE_FILE_EXTENTION ) > -1 )
 			{
 				InitializeFileNames( SourceFileName );
 				InitializeSource( Source );

@@ -139,7 +139,8 @@ namespace Tiny.Tests
     [Fact]
     public void AssembleWritesItsFilesAndAnErrorSelectsItsLines()
     {
-      string path = H.Source("assemble.tny", "  bad a\n  ld a\n  stop\na: dw 1\n");
+      Directory.CreateDirectory(Path.Combine(H.Folder, "Work"));
+      string path = H.Source(Path.Combine("Work", "assemble.tny"), "  bad a\n  ld a\n  stop\na: dw 1\n");
       frmMain f = Start(path, null);
       H.Menu(f, "mnuBuildAssemble_Click");
       Assert.True(File.Exists(Path.ChangeExtension(path, ".tnc")));
